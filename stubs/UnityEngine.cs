@@ -53,7 +53,7 @@ public static class Input
     public static KeyCode keyDown;
     public static bool leftClick;
     public static Vector3 mousePosition;
-    public static float GetAxis(string axisName) => axisName == "Horizontal" ? horizontal : 0;
+    public static float GetAxis(string axisName) => axisName == "Horizontal" ? Math.Clamp(horizontal, -1, 1) : 0;
     public static bool GetKeyDown(KeyCode key) => key == keyDown;
     public static bool GetMouseButtonDown(int button) => button == 0 && leftClick;
 }
