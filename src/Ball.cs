@@ -50,9 +50,7 @@ public class Ball : NetworkBehaviour
             // climbing after the move.
             rb.velocity = new Vector3(rb.velocity.x, -rb.velocity.y, rb.velocity.z);
 
-            Vector3 dd = Camera.main.ScreenToWorldPoint(screenPoint);
-
-            RpcTeleport(dd);
+            RpcTeleport(screenPoint);
         }
     }
 

@@ -58,8 +58,13 @@ public class PlayerThrow : NetworkBehaviour
     void CmdSmash(Vector3 direction, float strenght){
             // The server repeats the range test with its own positions rather than relying on the
             // client's check.
-            if(Vector3.Distance(transform.position + new Vector3(0,0.5f,0), ball.transform.position) > takeRange) return;
+            if(Vector3.Distance(transform.position + new Vector3(0,0.5f,0), ball.transform.position) > takeRange) { RpcShowBall(); return; }
             ball.BallVelocity(direction.normalized, this.strenght);
+    }
+
+    [ClientRpc]
+    void RpcShowBall(){
+        ball.gameObject.SetActive(true);
     }
 
     IEnumerator SmashCooldown(float cooldown){

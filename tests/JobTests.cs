@@ -62,13 +62,13 @@ public class JobTests
     }
 
     [Fact]
-    public void BallAboveMaxHeightComesBackAtTheCamera()
+    public void BallAboveMaxHeightComesBackBelowIt()
     {
         Ball.position = new Vector3(7, 46, 0);
         Body(Ball).velocity = new Vector3(0, 3, 0);
         Type("wait 1");
-        // Flipped to -3 at the camera's (0, 5), then a step of gravity.
-        Near(new Vector3(0, 5 - 3.1962f * 0.02f, 0), Ball.position);
+        // Flipped to -3 at (7, 40), then a step of gravity.
+        Near(new Vector3(7, 40 - 3.1962f * 0.02f, 0), Ball.position);
     }
 
     [Fact]
