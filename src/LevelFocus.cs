@@ -43,8 +43,7 @@ public class LevelFocus : NetworkBehaviour
         {
             // FindMember returns -1 when absent; checking first keeps repeated RPCs from adding
             // duplicates.
-            int gg = targetGroup.FindMember(players[i].transform);
-            if (gg == -1) targetGroup.AddMember(players[i].transform, 1, 1);
+            if (targetGroup.FindMember(players[i].transform) == -1) targetGroup.AddMember(players[i].transform, 1, 1);
         }
 
         // With exactly two players the centre point gets weight 3, pulling the camera toward the

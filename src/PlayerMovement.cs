@@ -52,7 +52,7 @@ public class PlayerMovement : NetworkBehaviour
     }
 
     private void GroundCheck(){
-        var direction = transform.TransformDirection(Vector3.down); ;
+        var direction = transform.TransformDirection(Vector3.down);
         // The ray starts at the pivot, so groundedDistance must exceed the pivot's height above
         // the feet.
         if(Physics.Raycast(transform.position, direction, groundedDistance)){
