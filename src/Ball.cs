@@ -44,13 +44,13 @@ public class Ball : NetworkBehaviour
     {
         if(transform.position.y > maxHeight)
         {
-            Vector3 screenPoint = new Vector3(transform.position.x, maxHeight - 5f,transform.position.z);
+            Vector3 destination = new Vector3(transform.position.x, maxHeight - 5f,transform.position.z);
 
             // Flipping the vertical velocity sends the ball back down instead of letting it keep
             // climbing after the move.
             rb.velocity = new Vector3(rb.velocity.x, -rb.velocity.y, rb.velocity.z);
 
-            RpcTeleport(screenPoint);
+            RpcTeleport(destination);
         }
     }
 
@@ -81,9 +81,9 @@ public class Ball : NetworkBehaviour
     }
 
     [ClientRpc]
-    private void RpcTeleport(Vector3 Destination)
+    private void RpcTeleport(Vector3 destination)
     {
         // Depth is forced to zero so the ball stays on the play plane.
-        transform.position = new Vector3(Destination.x, Destination.y, 0f);
+        transform.position = new Vector3(destination.x, destination.y, 0f);
     }
 }
