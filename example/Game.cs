@@ -1,4 +1,4 @@
-// The start: plays Unity's part.
+// Plays Unity's part.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,9 +6,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // One class: the tests take turns in the stand-in's one world.
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         Input.horizontal = 0;
         Game.Load();
